@@ -60,6 +60,19 @@ namespace ScreenshotTaker.My {
             }
         }
     }
+    
+    [global::Microsoft.VisualBasic.HideModuleNameAttribute()]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal static class MySettingsProperty {
+        
+        [global::System.ComponentModel.Design.HelpKeywordAttribute("My.Settings")]
+        internal static global::ScreenshotTaker.My.MySettings Settings {
+            get {
+                return global::ScreenshotTaker.My.MySettings.Default;
+            }
+        }
+    }
 }
 
 #pragma warning restore 1591
