@@ -100,6 +100,8 @@ namespace ScreenshotTaker
 
         private void Form1_Load(object sender, EventArgs e)
         {
+            // Mono raises Load again when SizeChanged recreates the handle; the first one did it all.
+            if (trayMenu.MenuItems.Count > 0) return;
             // The hook is installed before the menu is built. A failure only shows a message box,
             // and the tray menu still works.
             HookKeyboard();
