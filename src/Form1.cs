@@ -277,7 +277,7 @@ namespace ScreenshotTaker
             if ((saveLocation == null) | (saveLocation == ""))
             {
                 // make a default file name, since the user didn't give us one
-                tmpSaveFullLocation = defaultSaveLocation + "\\screenshot" + Conversion.Int(DateAndTime.Today.Year) + Conversion.Int(DateAndTime.Today.DayOfYear) + Strings.Format(DateAndTime.Now.Ticks) + ".bmp";
+                tmpSaveFullLocation = defaultSaveLocation + System.IO.Path.DirectorySeparatorChar + "screenshot" + Conversion.Int(DateAndTime.Today.Year) + Conversion.Int(DateAndTime.Today.DayOfYear) + Strings.Format(DateAndTime.Now.Ticks) + ".bmp";
             }
             else
             {
