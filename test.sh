@@ -16,4 +16,4 @@ trayer --edge bottom --align right --widthtype request --height 24 & tray=$!
 timeout 20 sh -c 'until xdotool search --class trayer; do sleep 0.2; done' >/dev/null
 
 # A home of its own: the settings, and the folder dialog's Personal, start empty.
-HOME="$(mktemp -d)" LD_LIBRARY_PATH="$PWD/stubs/user32" mono "$runner" tests/bin/Debug/net48/ScreenshotTaker.Tests.dll -noappdomain -noshadow
+HOME="$(mktemp -d)" LD_LIBRARY_PATH="$PWD/stubs/user32" timeout 600 mono "$runner" tests/bin/Debug/net48/ScreenshotTaker.Tests.dll -noappdomain -noshadow

@@ -44,14 +44,23 @@ namespace ScreenshotTaker.Tests
                     beforeShow?.Invoke();
                     form.Show();
                     Pump(() => !form.Visible);
+                    Wait(300);
                     try { test(form); }
-                    finally { form.Close(); form.Dispose(); form.Popup.Dispose(); }
+                    finally
+                    {
+                        form.Close();
+                        form.Dispose();
+                        form.Popup.Dispose();
+                        Member<NotifyIcon>(form, "trayIcon").Dispose();
+                        Wait(300);
+                    }
                 }
                 catch (Exception e) { failure = e; }
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
-            thread.Join();
+            Assert.True(thread.Join(60000), "the form's thread hangs");
             if (failure != null) ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
