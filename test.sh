@@ -9,11 +9,17 @@ runner="$(dotnet msbuild tests/ScreenshotTaker.Tests.csproj -getProperty:NuGetPa
 # A screen of its own, on the first free display, with a system tray for the icon.
 screen="$(mktemp)"
 Xvfb -displayfd 3 -screen 0 1024x768x24 -nolisten tcp 3>"$screen" & xvfb=$!
-trap 'kill $xvfb ${tray:-}; wait' EXIT
+trap 'kill ${tray:-} $xvfb 2>/dev/null; wait' EXIT
 until [ -s "$screen" ]; do sleep 0.1; done
 export DISPLAY=":$(cat "$screen")"
 trayer --edge bottom --align right --widthtype request --height 24 & tray=$!
 timeout 20 sh -c 'until xdotool search --class trayer; do sleep 0.2; done' >/dev/null
 
 # A home of its own: the settings, and the folder dialog's Personal, start empty.
-HOME="$(mktemp -d)" LD_LIBRARY_PATH="$PWD/stubs/user32" timeout 600 mono "$runner" tests/bin/Debug/net48/ScreenshotTaker.Tests.dll -noappdomain -noshadow
+log="$(mktemp)"
+HOME="$(mktemp -d)" LD_LIBRARY_PATH="$PWD/stubs/user32" timeout -k 10 600 mono "$runner" tests/bin/Debug/net48/ScreenshotTaker.Tests.dll -noappdomain -noshadow >"$log" 2>&1 || true
+cat "$log"
+# Mono may end with status 0 after a crash in native code: only the runner's summary counts.
+read -r total errors failed < <(sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\).*/\1 \2 \3/p' "$log" | tail -1) || { echo "the test run ended without a summary"; exit 1; }
+echo "$((total - errors - failed)) passed, $((errors + failed)) failed"
+[ "$((total > 0 && errors + failed == 0))" = 1 ]
