@@ -6,8 +6,6 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.VisualBasic.ApplicationServices;
-using ScreenshotTaker;
 using ScreenshotTaker.My;
 using Xunit;
 
@@ -44,6 +42,7 @@ namespace ScreenshotTaker.Tests
                     beforeShow?.Invoke();
                     form.Show();
                     Pump(() => !form.Visible);
+                    // The tray takes the icon a moment after it shows, and lets it go a moment after it goes.
                     Wait(300);
                     try { test(form); }
                     finally
