@@ -20,19 +20,9 @@ namespace ScreenshotTaker.Tests
             var program = Process.Start(start);
             // Up once its hidden form exists; the tray takes the icon a moment later.
             var clock = Stopwatch.StartNew();
-            while (clock.ElapsedMilliseconds < 20000 && !program.HasExited && !Shown()) System.Threading.Thread.Sleep(200);
+            while (clock.ElapsedMilliseconds < 20000 && !program.HasExited && !Ui.Xdo("search", "--name", "\"^Screenshot Taker$\"")) System.Threading.Thread.Sleep(200);
             System.Threading.Thread.Sleep(1000);
             return program;
-        }
-
-        private static bool Shown()
-        {
-            using (var search = Process.Start(new ProcessStartInfo("xdotool", "search --name \"^Screenshot Taker$\"") { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                search.StandardOutput.ReadToEnd();
-                search.WaitForExit();
-                return search.ExitCode == 0;
-            }
         }
 
         [Fact]

@@ -100,12 +100,14 @@ namespace ScreenshotTaker.Tests
                 .Select(c => c as T ?? Find<T>(c)).FirstOrDefault(c => c != null);
         }
 
-        /// <summary>The user's own input, through the X server.</summary>
-        internal static void Xdo(params object[] args)
+        /// <summary>The user's own input, through the X server; true when xdotool succeeds.</summary>
+        internal static bool Xdo(params object[] args)
         {
-            using (Process xdotool = Process.Start(new ProcessStartInfo("xdotool", string.Join(" ", args)) { UseShellExecute = false }))
+            using (Process xdotool = Process.Start(new ProcessStartInfo("xdotool", string.Join(" ", args)) { UseShellExecute = false, RedirectStandardOutput = true }))
             {
+                xdotool.StandardOutput.ReadToEnd();
                 xdotool.WaitForExit();
+                return xdotool.ExitCode == 0;
             }
         }
 
