@@ -35,7 +35,7 @@ namespace ScreenshotTaker
         private static extern int GetAsyncKeyState(int vKey);
 
         [DllImport("user32", EntryPoint = "CallNextHookEx", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
-        private static extern int CallNextHookEx(int hHook, int nCode, int wParam, KBDLLHOOKSTRUCT lParam);
+        private static extern int CallNextHookEx(int hHook, int nCode, int wParam, ref KBDLLHOOKSTRUCT lParam);
 
         private const int HC_ACTION = 0;
         private const int LLKHF_EXTENDED = 1;
@@ -340,7 +340,7 @@ namespace ScreenshotTaker
 
             // Passing the event down the chain lets other hooks and applications still receive the
             // key.
-            return CallNextHookEx(KeyboardHandle, Code, wParam, lParam); // continue on
+            return CallNextHookEx(KeyboardHandle, Code, wParam, ref lParam); // continue on
         }
 
         public void HookKeyboard()

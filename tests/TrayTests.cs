@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -184,20 +185,32 @@ namespace ScreenshotTaker.Tests
         }
 
         [Fact]
-        public void PrintScreen_OnePressOneScreenshotOtherKeysPassOn()
+        public void PrintScreen_OnePressOneScreenshotEveryKeyPassesOnToTheNextHook()
         {
             string folder = Ui.NewFolder();
-            Ui.WithForm(folder, form =>
+            var passedOn = new List<int>();
+            Form1.KeyboardHookDelegate next = (int code, int wParam, ref Form1.KBDLLHOOKSTRUCT key) => { passedOn.Add(key.vkCode); return 0; };
+            int nextHandle = 0;
+            try
             {
-                Ui.Xdo("key", "Print");
-                Ui.Pump(() => Shots(folder).Length > 0);
-                Ui.Wait(500);
-                Assert.Single(Shots(folder));
+                Ui.WithForm(folder, form =>
+                {
+                    Ui.Xdo("key", "Print");
+                    Ui.Pump(() => Shots(folder).Length > 0);
+                    Ui.Wait(500);
+                    Assert.Single(Shots(folder));
 
-                var other = new Form1.KBDLLHOOKSTRUCT { vkCode = 65 };
-                Assert.Equal(0, form.KeyboardCallback(0, 0x100, ref other));
-                Assert.Single(Shots(folder));
-            });
+                    var other = new Form1.KBDLLHOOKSTRUCT { vkCode = 65 };
+                    Assert.Equal(0, form.KeyboardCallback(0, 0x100, ref other));
+                    Assert.Single(Shots(folder));
+                    Assert.Equal(new[] { 44, 44, 65 }, passedOn);
+                }, () => nextHandle = Form1.SetWindowsHookEx(13, next, 0, 0));
+            }
+            finally
+            {
+                Form1.UnhookWindowsHookEx(nextHandle);
+                GC.KeepAlive(next);
+            }
         }
 
         [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(string name);

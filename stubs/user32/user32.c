@@ -1,8 +1,9 @@
 /*
  * Stand-in for the four functions of Windows' user32 that Form1 imports, so that its low-level
  * keyboard hook runs under Mono on X11. It is not Windows: it grabs only the Print key on the
- * root window of the X display and hands each press and release of it to the hook's callback,
- * on a thread of its own. Built as libuser32.so; Mono finds it through LD_LIBRARY_PATH.
+ * root window of the X display and hands each press and release of it down the chain of hooks
+ * that this process installed, newest first, on a thread of its own. Built as libuser32.so;
+ * Mono finds it through LD_LIBRARY_PATH.
  */
 #include <X11/Xlib.h>
 #include <X11/keysym.h>
@@ -17,6 +18,7 @@
 #define WM_KEYUP 0x101
 #define LLKHF_UP 128
 #define VK_SNAPSHOT 44
+#define MAX_HOOKS 8
 
 typedef struct {
     int vkCode;
@@ -28,11 +30,15 @@ typedef struct {
 
 typedef int (*HOOKPROC)(int code, int wParam, KBDLLHOOKSTRUCT *lParam);
 
+int CallNextHookEx(int hHook, int nCode, int wParam, KBDLLHOOKSTRUCT *lParam);
+
 static Display *display;
 static KeyCode printKey;
 static pthread_t listener;
 static int stopPipe[2];
-static volatile HOOKPROC hookProc;
+/* The hooks installed, by handle - 1; a slot is empty once its hook is removed. */
+static volatile HOOKPROC hooks[MAX_HOOKS];
+static volatile int hookCount;
 static volatile int printHeld;
 static int grabError;
 
@@ -46,7 +52,7 @@ static int catchGrabError(Display *d, XErrorEvent *e)
 static void handToHook(XKeyEvent *key, int down)
 {
     KBDLLHOOKSTRUCT record = { VK_SNAPSHOT, key->keycode - 8, down ? 0 : LLKHF_UP, (int)key->time, 0 };
-    hookProc(HC_ACTION, down ? WM_KEYDOWN : WM_KEYUP, &record);
+    CallNextHookEx(hookCount + 1, HC_ACTION, down ? WM_KEYDOWN : WM_KEYUP, &record);
     /* Print counts as held from after its key-down was handed on until its key-up was. */
     printHeld = down;
 }
@@ -72,13 +78,14 @@ int SetWindowsHookExA(int idHook, HOOKPROC lpfn, int hmod, int dwThreadId)
     int (*previous)(Display *, XErrorEvent *);
     (void)hmod;
     (void)dwThreadId;
-    if (idHook != WH_KEYBOARD_LL) {
+    if (idHook != WH_KEYBOARD_LL || hookCount == MAX_HOOKS) {
         errno = EINVAL;
         return 0;
     }
-    hookProc = lpfn;
-    if (display)
-        return 1;
+    if (display) {
+        hooks[hookCount] = lpfn;
+        return ++hookCount;
+    }
 
     display = XOpenDisplay(NULL);
     if (!display) {
@@ -98,15 +105,21 @@ int SetWindowsHookExA(int idHook, HOOKPROC lpfn, int hmod, int dwThreadId)
         errno = grabError ? grabError : errno;
         return 0;
     }
+    hooks[hookCount] = lpfn;
+    hookCount++;
     pthread_create(&listener, NULL, listenForPrint, NULL);
-    return 1;
+    return hookCount;
 }
 
 int UnhookWindowsHookEx(int hHook)
 {
-    (void)hHook;
-    if (!display)
+    if (hHook < 1 || hHook > hookCount || !hooks[hHook - 1])
         return 0;
+    hooks[hHook - 1] = NULL;
+    while (hookCount && !hooks[hookCount - 1])
+        hookCount--;
+    if (hookCount)
+        return 1;
     /* The listener ends before the grab goes, so that no thread of ours keeps Mono alive. */
     if (write(stopPipe[1], "", 1) == 1)
         pthread_join(listener, NULL);
@@ -124,11 +137,11 @@ int GetAsyncKeyState(int vKey)
     return vKey == VK_SNAPSHOT && printHeld ? (short)0x8000 : 0;
 }
 
-int CallNextHookEx(int hHook, int nCode, int wParam, KBDLLHOOKSTRUCT lParam)
+/* Hands the event to the newest hook installed before hHook; after the oldest it returns 0. */
+int CallNextHookEx(int hHook, int nCode, int wParam, KBDLLHOOKSTRUCT *lParam)
 {
-    (void)hHook;
-    (void)nCode;
-    (void)wParam;
-    (void)lParam;
+    while (--hHook > 0)
+        if (hooks[hHook - 1])
+            return hooks[hHook - 1](nCode, wParam, lParam);
     return 0;
 }
