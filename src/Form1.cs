@@ -257,8 +257,8 @@ namespace ScreenshotTaker
         #region Taking the screenshot
         private void takeScreenshot(string saveLocation = null)
         {
-            // The flash icon marks the capture and is swapped back to the form icon at the end. An
-            // exception while saving would skip that swap.
+            // The flash icon marks the capture and is swapped back to the form icon at the end, also
+            // when saving fails.
             trayIcon.Icon = Resources.Camera_Flash;
 
             // Only the primary screen is captured. Its top-left is taken as 0,0 in both source and
@@ -285,17 +285,22 @@ namespace ScreenshotTaker
                 saveLocation = null;
             }
 
-            objBitmap.Save(tmpSaveFullLocation);
-            // Save the bitmap
+            try
+            {
+                objBitmap.Save(tmpSaveFullLocation);
+                // Save the bitmap
+            }
+            finally
+            {
+                objGraphics.Dispose();
+                objBitmap.Dispose();
+                // Clean up references...
 
-            objGraphics.Dispose();
-            objBitmap.Dispose();
-            // Clean up references...
-
-            objGraphics = null;
-            objBitmap = null;
-            tmpSaveFullLocation = null;
-            trayIcon.Icon = Icon;
+                objGraphics = null;
+                objBitmap = null;
+                tmpSaveFullLocation = null;
+                trayIcon.Icon = Icon;
+            }
         }
         #endregion
 
