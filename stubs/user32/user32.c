@@ -73,20 +73,10 @@ static void *listenForPrint(void *unused)
     return NULL;
 }
 
-int SetWindowsHookExA(int idHook, HOOKPROC lpfn, int hmod, int dwThreadId)
+/* Opens this stand-in's own connection, grabs Print and starts the listener; 0 and errno if not. */
+static int grabPrint(void)
 {
     int (*previous)(Display *, XErrorEvent *);
-    (void)hmod;
-    (void)dwThreadId;
-    if (idHook != WH_KEYBOARD_LL || hookCount == MAX_HOOKS) {
-        errno = EINVAL;
-        return 0;
-    }
-    if (display) {
-        hooks[hookCount] = lpfn;
-        return ++hookCount;
-    }
-
     display = XOpenDisplay(NULL);
     if (!display) {
         errno = ENXIO;
@@ -105,10 +95,22 @@ int SetWindowsHookExA(int idHook, HOOKPROC lpfn, int hmod, int dwThreadId)
         errno = grabError ? grabError : errno;
         return 0;
     }
-    hooks[hookCount] = lpfn;
-    hookCount++;
     pthread_create(&listener, NULL, listenForPrint, NULL);
-    return hookCount;
+    return 1;
+}
+
+int SetWindowsHookExA(int idHook, HOOKPROC lpfn, int hmod, int dwThreadId)
+{
+    (void)hmod;
+    (void)dwThreadId;
+    if (idHook != WH_KEYBOARD_LL || hookCount == MAX_HOOKS) {
+        errno = EINVAL;
+        return 0;
+    }
+    if (!display && !grabPrint())
+        return 0;
+    hooks[hookCount] = lpfn;
+    return ++hookCount;
 }
 
 int UnhookWindowsHookEx(int hHook)
