@@ -359,7 +359,7 @@ namespace ScreenshotTaker
 
         public void CheckHooked()
         {
-            if ((bool)Hooked())
+            if (Hooked())
             {
             }
             // it's all OK
@@ -371,17 +371,16 @@ namespace ScreenshotTaker
             }
         }
 
-        private object Hooked()
+        private bool Hooked()
         {
             // A zero handle means SetWindowsHookEx failed or the hook was never installed.
-            object ret = !(KeyboardHandle == 0);
-            return ret;
+            return !(KeyboardHandle == 0);
         }
 
         public void UnhookKeyboard()
         {
             // Unhooking is skipped when no hook was obtained.
-            if ((bool)Hooked())
+            if (Hooked())
             {
                 UnhookWindowsHookEx(KeyboardHandle);
             }
