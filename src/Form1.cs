@@ -277,7 +277,7 @@ namespace ScreenshotTaker
             if ((saveLocation == null) | (saveLocation == ""))
             {
                 // make a default file name, since the user didn't give us one
-                tmpSaveFullLocation = defaultSaveLocation + System.IO.Path.DirectorySeparatorChar + "screenshot" + Conversion.Int(DateAndTime.Today.Year) + Conversion.Int(DateAndTime.Today.DayOfYear) + Strings.Format(DateAndTime.Now.Ticks) + ".bmp";
+                tmpSaveFullLocation = defaultSaveLocation + System.IO.Path.DirectorySeparatorChar + "screenshot" + DateAndTime.Today.Year + DateAndTime.Today.DayOfYear + Strings.Format(DateAndTime.Now.Ticks) + ".bmp";
             }
             else
             {
@@ -367,7 +367,7 @@ namespace ScreenshotTaker
             {
                 // LastDllError holds the error code set by SetWindowsHookEx, because the import
                 // declares SetLastError.
-                Interaction.MsgBox("Keyboard hook failed: " + Conversion.Int(Information.Err().LastDllError), MsgBoxStyle.OkOnly);
+                Interaction.MsgBox("Keyboard hook failed: " + Information.Err().LastDllError, MsgBoxStyle.OkOnly);
             }
         }
 
