@@ -124,8 +124,8 @@ namespace ScreenshotTaker
             trayMenu.MenuItems.Add("About", menu_about);
             trayMenu.MenuItems.Add("Close", menu_close);
 
-            // The icon stays hidden until the form minimises. Line 692 triggers SizeChanged, which
-            // reveals it.
+            // The icon stays hidden until the form minimises. Minimising it below triggers
+            // SizeChanged, which reveals it.
             trayIcon.Visible = false;
             trayIcon.Icon = Icon;
             trayIcon.Text = appName;
