@@ -175,12 +175,10 @@ namespace ScreenshotTaker
             sfd.InitialDirectory = MySettings.Default.DefaultSaveLocation; // set the save directory to be the same as the last screenshot, or default.
 
             var result = sfd.ShowDialog();
-            string fileName;
 
             if (result == DialogResult.OK)
             {
-                fileName = sfd.FileName;
-                takeScreenshot(fileName);
+                takeScreenshot(sfd.FileName);
             }
 
             sfd.Dispose();
