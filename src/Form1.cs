@@ -38,14 +38,14 @@ namespace ScreenshotTaker
         private static extern int CallNextHookEx(int hHook, int nCode, int wParam, ref KBDLLHOOKSTRUCT lParam);
 
         private const int HC_ACTION = 0;
-        private const int LLKHF_EXTENDED = 1;
         // Bit 0: Specifies whether the key is an extended key, such as a function key or a key on the numeric keypad. The value is 1 if the key is an extended key; otherwise, it is 0.
-        private const int LLKHF_INJECTED = 16;
+        private const int LLKHF_EXTENDED = 1;
         // Bit 4: Specifies whether the event was injected. The value is 1 if the event was injected; otherwise, it is 0.
-        private const int LLKHF_ALTDOWN = 32;
+        private const int LLKHF_INJECTED = 16;
         // Bit 5: Specifies the context code. The value is 1 if the ALT key is pressed; otherwise, it is 0.
-        private const int LLKHF_UP = 128;
+        private const int LLKHF_ALTDOWN = 32;
         // Bit 7: Specifies the transition state. The value is 0 if the key is pressed and 1 if it is being released.
+        private const int LLKHF_UP = 128;
 
         public const int VK_TAB = 0x9;
         public const int VK_CONTROL = 0x11;
@@ -112,8 +112,7 @@ namespace ScreenshotTaker
             // so it is saved on exit.
             if (string.IsNullOrEmpty(defaultSaveLocation)) // if they don't have a default save location set
             {
-                defaultSaveLocation = MyProject.Application.Info.DirectoryPath;
-                // then set it to the program files directory
+                defaultSaveLocation = MyProject.Application.Info.DirectoryPath; // then set it to the program files directory
                 MySettings.Default.DefaultSaveLocation = defaultSaveLocation;
             }
 
@@ -285,14 +284,13 @@ namespace ScreenshotTaker
 
             try
             {
-                objBitmap.Save(tmpSaveFullLocation);
-                // Save the bitmap
+                objBitmap.Save(tmpSaveFullLocation); // Save the bitmap
             }
             finally
             {
+                // Clean up references...
                 objGraphics.Dispose();
                 objBitmap.Dispose();
-                // Clean up references...
 
                 objGraphics = null;
                 objBitmap = null;
@@ -359,8 +357,8 @@ namespace ScreenshotTaker
         {
             if (Hooked())
             {
+                // it's all OK
             }
-            // it's all OK
             else
             {
                 // LastDllError holds the error code set by SetWindowsHookEx, because the import
